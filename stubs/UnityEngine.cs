@@ -303,7 +303,7 @@ namespace UnityEngine
 			clone.transform.localRotation = original.transform.localRotation;
 			foreach (Component c in original.components)
 				clone.Attach(c.Copy());
-			foreach (Transform child in original.transform.children.ToList())
+			foreach (Transform child in original.transform.children)
 				Clone(child.gameObject, clone.transform);
 			return clone;
 		}
