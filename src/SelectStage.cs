@@ -46,7 +46,7 @@ public class SelectStage : MonoBehaviour
 		// first StageVal entries.
 		EasyClear = 30;
 		SelectedChapter = 1;
-		MaxStage = 20;
+		MaxStage = StageVal[SelectedChapter - 1];
 		SaveStage = PlayerPrefs.GetInt("SaveStage");
 		SaveChapter = PlayerPrefs.GetInt("SaveChapter");
 		SelStageDummy = Stages.transform.FindChild("SelStageDummy").gameObject;

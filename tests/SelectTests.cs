@@ -19,7 +19,7 @@ public class SelectTests
 			Transform button = Host.Find("Dummy" + n).transform.GetChild(0);
 			Assert.Equal("Stage_" + n, button.gameObject.name);
 			Assert.Equal(n.ToString(), button.FindChild("Label").gameObject.GetComponent<UILabel>().text);
-			Assert.Equal(n <= 20, button.gameObject.activeSelf);
+			Assert.Equal(n <= 3, button.gameObject.activeSelf);
 		}
 		Assert.False(Active("StageBtn"));
 		Assert.False(Locked(1));
