@@ -40,6 +40,7 @@ namespace UnityEngine
 	{
 		public string name;
 
+		// The host keeps prefabs as hidden scene objects, so a clone is made active as a prefab's would be.
 		public static Object Instantiate(Object original)
 		{
 			GameObject clone = Engine.Clone((GameObject)original, null);
