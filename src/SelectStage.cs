@@ -15,7 +15,7 @@ public class SelectStage : MonoBehaviour
 	ArrayList StageBtnArr;
 
 	int SelectedChapter;
-	int EasyClear;
+	int StageSlots;
 	int MaxStage;
 	int SaveStage;
 	int SaveChapter;
@@ -44,13 +44,13 @@ public class SelectStage : MonoBehaviour
 		StageBtnArr = new ArrayList();
 		// 30 button slots are built once and reused by every chapter; each chapter shows only its
 		// first StageVal entries.
-		EasyClear = 30;
+		StageSlots = 30;
 		SelectedChapter = 1;
 		MaxStage = StageVal[SelectedChapter - 1];
 		SaveStage = PlayerPrefs.GetInt("SaveStage");
 		SaveChapter = PlayerPrefs.GetInt("SaveChapter");
 		SelStageDummy = Stages.transform.FindChild("SelStageDummy").gameObject;
-		for(int i=0; i < EasyClear; i++)
+		for(int i=0; i < StageSlots; i++)
 		{
 			// SelStageDummy needs at least 30 children named "Dummy<number>".
 			GameObject Dummy = SelStageDummy.transform.GetChild(i).gameObject;
@@ -141,13 +141,13 @@ public class SelectStage : MonoBehaviour
 
 		MaxStage = StageVal[SelectedChapter - 1];
 
-		for(int i=0; i < EasyClear; i++)
+		for(int i=0; i < StageSlots; i++)
 		{
 			GameObject Stage = (GameObject)StageBtnArr[i]; 
 			GameObject Lock = Stage.transform.FindChild("Lock").gameObject;
 
 			int stageNum = System.Convert.ToInt32(Stage.name.Replace("Stage_",string.Empty));
-			int chapnum = stageNum + EasyClear*(SelectedChapter-1);
+			int chapnum = stageNum + StageSlots*(SelectedChapter-1);
 
 			Lock.SetActive(false);
 
