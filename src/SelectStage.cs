@@ -107,7 +107,7 @@ public class SelectStage : MonoBehaviour
 				}
 			}
 			
-			StageBtnArr.Add(Stage.gameObject);
+			StageBtnArr.Add(Stage);
 		}
 		// The template is hidden only after all clones are made.
 		StageBtn.SetActive(false);
@@ -145,9 +145,6 @@ public class SelectStage : MonoBehaviour
 		{
 			GameObject Stage = (GameObject)StageBtnArr[i]; 
 			GameObject Lock = Stage.transform.FindChild("Lock").gameObject;
-
-			int stageNum = System.Convert.ToInt32(Stage.name.Replace("Stage_",string.Empty));
-			int chapnum = stageNum + StageSlots*(SelectedChapter-1);
 
 			Lock.SetActive(false);
 
