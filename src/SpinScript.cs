@@ -34,16 +34,16 @@ public class SpinScript : MonoBehaviour
 		{
 			// Saving the ball's world position and restoring it after moving the pivot keeps the
 			// ball in place.
-			Vector3 aa = Child.transform.position;
-			Debug.Log(aa);
+			Vector3 childPos = Child.transform.position;
+			Debug.Log(childPos);
 
 			// Depth 10 sets how far from the camera the tap point is projected.
 			Vector3 v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10.0f);
 			
 			v3 = Camera.main.ScreenToWorldPoint(v3);
 			transform.position = v3;
-			Child.transform.position = aa;
-			dist = Vector3.Distance(v3, aa);
+			Child.transform.position = childPos;
+			dist = Vector3.Distance(v3, childPos);
 			// Each tap reverses the swing direction.
 			turn();
 		}
