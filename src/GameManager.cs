@@ -205,11 +205,11 @@ public class GameManager : MonoBehaviour
 		if(EndStage[Chapter_Num] == Stage_Num)
 		{
 			// After a chapter's last stage, play moves to stage 1 of the next chapter.
-			Application.LoadLevel("stage_" + (Chapter_Num+1) + "-" + (1).ToString());
+			Application.LoadLevel("stage_" + (Chapter_Num+1) + "-1");
 		}
 		else
 		{
-			Application.LoadLevel("stage_" + (Chapter_Num) + "-" + (Stage_Num+1).ToString());
+			Application.LoadLevel("stage_" + Chapter_Num + "-" + (Stage_Num+1).ToString());
 		}
 	}
 }
